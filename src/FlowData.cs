@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
 using OpenGL;
 
@@ -128,6 +130,107 @@ namespace Flow_Visualization
       return v0 * (1 - yt) + v1 * yt;
     }
     /// <summary>
+    /// Bilinear additional data interpolation, scaled to [0, 1] between the data's minimum and maximum
+    /// </summary>
+    /// <param name="coord"></param>
+    /// <param name="k"></param>
+    /// <returns></returns>
+    public float getAdditionalDataScaled(Vector2 coord, int k)
+    {
+      return (getAdditionalDataBilinear(coord, k) - m_minAddData[k]) / (m_maxAddData[k] - m_minAddData[k]);
+    }
+    /// <summary>
+    /// Reads the geometry of a dataset: a 40 byte header followed by the positions
+    /// of the grid points (x, y, z), x-index fastest. Only the slice z = 0 is kept.
+    /// </summary>
+    /// <param name="fileName"></param>
+    /// <returns>false if the header is not valid</returns>
+    public bool readGridFile(string fileName)
+    {
+      using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
+      {
+        string header = Encoding.ASCII.GetString(reader.ReadBytes(40)).Split('\0')[0];
+        if (!processHeader(header))
+        {
+          return false;
+        }
+        m_geometry = new Vector2[m_yDim, m_xDim];
+        for (int y = 0; y < m_yDim; y++)
+        {
+          for (int x = 0; x < m_xDim; x++)
+          {
+            m_geometry[y, x] = new Vector2(reader.ReadSingle(), reader.ReadSingle());
+            reader.ReadSingle();
+          }
+        }
+      }
+
+      minGeomX = minGeomY = minGeomXDist = minGeomYDist = Single.MaxValue;
+      maxGeomX = maxGeomY = Single.MinValue;
+      for (int y = 0; y < m_yDim; y++)
+      {
+        for (int x = 0; x < m_xDim; x++)
+        {
+          Vector2 p = m_geometry[y, x];
+          minGeomX = Math.Min(minGeomX, p.x);
+          maxGeomX = Math.Max(maxGeomX, p.x);
+          minGeomY = Math.Min(minGeomY, p.y);
+          maxGeomY = Math.Max(maxGeomY, p.y);
+          //distances to the preceding neighbours along both indices
+          if (x > 0)
+          {
+            updateMinGeomDist(p, m_geometry[y, x - 1]);
+          }
+          if (y > 0)
+          {
+            updateMinGeomDist(p, m_geometry[y - 1, x]);
+          }
+        }
+      }
+      //the x-index runs along the y-axis
+      switchGeometry = Math.Abs(m_geometry[0, 1].y - m_geometry[0, 0].y) > Math.Abs(m_geometry[0, 1].x - m_geometry[0, 0].x);
+      return true;
+    }
+
+    private void updateMinGeomDist(Vector2 p, Vector2 q)
+    {
+      float dx = Math.Abs(p.x - q.x), dy = Math.Abs(p.y - q.y);
+      if (dx > 0 && dx < minGeomXDist)
+      {
+        minGeomXDist = dx;
+      }
+      if (dy > 0 && dy < minGeomYDist)
+      {
+        minGeomYDist = dy;
+      }
+    }
+    /// <summary>
+    /// Reads one time step of a dataset: for each grid point the velocity (x, y, z)
+    /// followed by the additional data. Only the slice z = 0 is kept. The data is rasterized then.
+    /// </summary>
+    /// <param name="fileName"></param>
+    public void readDataFile(string fileName)
+    {
+      m_velocity = new Vector2[m_yDim, m_xDim];
+      m_addData = new float[m_yDim, m_xDim, m_nF];
+      using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
+      {
+        for (int y = 0; y < m_yDim; y++)
+        {
+          for (int x = 0; x < m_xDim; x++)
+          {
+            m_velocity[y, x] = new Vector2(reader.ReadSingle(), reader.ReadSingle());
+            reader.ReadSingle();
+            for (int k = 0; k < m_nF; k++)
+            {
+              m_addData[y, x, k] = reader.ReadSingle();
+            }
+          }
+        }
+      }
+      reorganizeData();
+    }
+    /// <summary>
     /// Rasterizes a given dataset
     /// </summary>
     private void reorganizeData()
@@ -157,6 +260,11 @@ namespace Flow_Visualization
       float[, ,] tmpAddData = new float[yDim, xDim, m_nF];
       m_maxAddData = new float[m_nF];
       m_minAddData = new float[m_nF];
+      for (int k = 0; k < m_nF; k++)
+      {
+        m_maxAddData[k] = Single.MinValue;
+        m_minAddData[k] = Single.MaxValue;
+      }
 
       //initialize increment size and other variables used for interpolation
       float dx = minGeomXDist;

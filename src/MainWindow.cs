@@ -960,7 +960,11 @@ namespace Flow_Visualization
 				ShowProgress progress = new ShowProgress( progressBar );
 				flow.progress = progress;
 
-				flow.readGridFile( openGridFileDialog.FileName );
+				if( !flow.readGridFile( openGridFileDialog.FileName ) )
+				{
+					MessageBox.Show( openGridFileDialog.FileName + " is not a grid file.", "Open Grid File..." );
+					return;
+				}
 
 				if( openDatFileDialog.ShowDialog() == DialogResult.OK )
 				{
