@@ -55,17 +55,7 @@ namespace Flow_Visualization.Tests
       using (Gui gui = new Gui())
       {
         ColorControl scale = gui.find<ColorControl>("backgroundColorControl");
-        System.Drawing.Color chosen = System.Drawing.Color.Empty;
-        //the user clicks the low end of the scale and picks a colour of the dialog
-        Gui.answer(dialog =>
-        {
-          Control swatch = Gui.all(dialog).First(c => c.GetType().Name == "SmallColorControl");
-          Gui.raise(swatch, "Click", EventArgs.Empty);
-          List<TextBox> rgb = Gui.all(dialog).OfType<TextBox>().Skip(3).ToList();
-          chosen = System.Drawing.Color.FromArgb(int.Parse(rgb[0].Text), int.Parse(rgb[1].Text), int.Parse(rgb[2].Text));
-          Gui.all(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-        });
-        Gui.raise(scale, "MouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 20, 0));
+        System.Drawing.Color chosen = gui.chooseColor(scale, 5);
 
         Assert.NotEqual(System.Drawing.Color.Blue.ToArgb(), chosen.ToArgb());
         assertColor(chosen, scale.getColor(0));

@@ -101,7 +101,7 @@ namespace Flow_Visualization.Tests
     /// </summary>
     public static void raise(Control c, string name, EventArgs e)
     {
-      typeof(Control).GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic, null,
+      c.GetType().GetMethod("On" + name, BindingFlags.Instance | BindingFlags.NonPublic, null,
         new[] { e.GetType() == typeof(EventArgs) ? typeof(EventArgs) : e.GetType() }, null).Invoke(c, new object[] { e });
     }
 
@@ -155,6 +155,23 @@ namespace Flow_Visualization.Tests
       };
     }
 
+    /// <summary>
+    /// Clicks a colour scale at a given x and picks the first base colour of the dialog
+    /// </summary>
+    public System.Drawing.Color chooseColor(ColorControl scale, int x)
+    {
+      System.Drawing.Color chosen = System.Drawing.Color.Empty;
+      answer(dialog =>
+      {
+        raise(all(dialog).First(c => c.GetType().Name == "SmallColorControl"), "Click", EventArgs.Empty);
+        List<TextBox> rgb = all(dialog).OfType<TextBox>().Skip(3).ToList();
+        chosen = System.Drawing.Color.FromArgb(int.Parse(rgb[0].Text), int.Parse(rgb[1].Text), int.Parse(rgb[2].Text));
+        all(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+      });
+      raise(scale, "MouseClick", new MouseEventArgs(MouseButtons.Left, 1, x, 20, 0));
+      return chosen;
+    }
+
     [DllImport("libGL.so.1")] static extern void glReadPixels(int x, int y, int width, int height, uint format, uint type, byte[] pixels);
     [DllImport("libGL.so.1")] static extern void glFeedbackBuffer(int size, uint type, IntPtr buffer);
     [DllImport("libGL.so.1")] static extern int glRenderMode(uint mode);
@@ -181,7 +198,7 @@ namespace Flow_Visualization.Tests
       WGL.wglMakeCurrent(view.DC, view.RC);
       float[] buffer = new float[1 << 24];
       GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-      glFeedbackBuffer(buffer.Length, 0x0604 /* GL_3D_COLOR_TEXTURE */, handle.AddrOfPinnedObject());
+      glFeedbackBuffer(buffer.Length, 0x0603 /* GL_3D_COLOR_TEXTURE */, handle.AddrOfPinnedObject());
       glRenderMode(0x1C01 /* GL_FEEDBACK */);
       view.Refresh();
       WGL.wglMakeCurrent(view.DC, view.RC);
