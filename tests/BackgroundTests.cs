@@ -72,18 +72,15 @@ namespace Flow_Visualization.Tests
       {
         FlowVisGL view = gui.gl;
         Rectangle r = view.viewRect;
-        float scale = Math.Max(r.width / view.Width, r.height / view.Height);
-        Func<int, float> unprojectX = x => x * scale - 0.5f * (view.Width * scale - r.width) + r.x0;
-        Func<int, float> unprojectY = y => y * scale - 0.5f * (view.Height * scale - r.height) + r.y0;
-        float x0 = unprojectX(300), y0 = unprojectY(100), x1 = unprojectX(600), y1 = unprojectY(400);
+        Vector2 start = gui.unproject(300, 100), end = gui.unproject(600, 400);
 
         Gui.raise(view, "MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 300, 100, 0));
         Gui.raise(view, "MouseMove", new MouseEventArgs(MouseButtons.Left, 0, 450, 250, 0));
         Gui.raise(view, "MouseUp", new MouseEventArgs(MouseButtons.Left, 1, 600, 400, 0));
 
-        Assert.Equal(new[] { x0, y0, x1, y1 }, new[] { r.x0, r.y0, r.x1, r.y1 });
-        Assert.Equal(0.03f * (x1 - x0), view.m_evenlyStreamlines.dSep, 4);
-        Vector2 inside = new Vector2(x0 + 20, y0 + 10);
+        Assert.Equal(new[] { start.x, start.y, end.x, end.y }, new[] { r.x0, r.y0, r.x1, r.y1 });
+        Assert.Equal(0.03f * (end.x - start.x), view.m_evenlyStreamlines.dSep, 4);
+        Vector2 inside = new Vector2(start.x + 20, start.y + 10);
         Point at = pixel(view, inside);
         assertColor(gui.find<ColorControl>("backgroundColorControl").getColor(
           view.flow.getVelocityLengthBilinear(inside) / view.flow.maxVelocity), gui.paint()[at.X, at.Y]);

@@ -156,6 +156,18 @@ namespace Flow_Visualization.Tests
     }
 
     /// <summary>
+    /// The point of the flow shown at a pixel of the view
+    /// </summary>
+    public Vector2 unproject(int x, int y)
+    {
+      FlowVisGL view = gl;
+      Rectangle r = view.viewRect;
+      float scale = Math.Max(r.width / view.Width, r.height / view.Height);
+      return new Vector2(x * scale - 0.5f * (view.Width * scale - r.width) + r.x0,
+        y * scale - 0.5f * (view.Height * scale - r.height) + r.y0);
+    }
+
+    /// <summary>
     /// Clicks a colour scale at a given x and picks the first base colour of the dialog
     /// </summary>
     public System.Drawing.Color chooseColor(ColorControl scale, int x)
@@ -240,11 +252,12 @@ namespace Flow_Visualization.Tests
   }
 
   /// <summary>
-  /// What a paint drew: polylines (a line strip or single segments) and polygons
+  /// What a paint drew: line segments, joined into polylines where they join, and polygons
   /// </summary>
   public class Scene
   {
     public readonly List<List<Vertex>> lines = new List<List<Vertex>>();
+    public readonly List<Vertex[]> segments = new List<Vertex[]>();
     public readonly List<Vertex[]> polygons = new List<Vertex[]>();
 
     public Scene(float[] buffer, int count, FlowVisGL view)
@@ -264,15 +277,15 @@ namespace Flow_Visualization.Tests
       while (i < count)
       {
         int token = (int)buffer[i++];
-        if (token == 0x0707 /* GL_LINE_RESET_TOKEN */ || (token == 0x0702 && lines.Count == 0))
-        {
-          lines.Add(new List<Vertex> { vertex(), vertex() });
-        }
-        else if (token == 0x0702 /* GL_LINE_TOKEN */)
+        if (token == 0x0702 /* GL_LINE_TOKEN */ || token == 0x0707 /* GL_LINE_RESET_TOKEN */)
         {
           Vertex v0 = vertex(), v1 = vertex();
-          List<Vertex> line = lines[lines.Count - 1];
-          if (line[line.Count - 1].p.SquareDistance(v0.p) > 1e-6f) lines.Add(line = new List<Vertex> { v0 });
+          segments.Add(new[] { v0, v1 });
+          List<Vertex> line = lines.LastOrDefault();
+          if (token == 0x0707 || line == null || line[line.Count - 1].p.SquareDistance(v0.p) > 1e-6f)
+          {
+            lines.Add(line = new List<Vertex> { v0 });
+          }
           line.Add(v1);
         }
         else if (token == 0x0703 /* GL_POLYGON_TOKEN */)
