@@ -155,35 +155,28 @@ namespace Flow_Visualization
           return false;
         }
         m_geometry = new Vector2[m_yDim, m_xDim];
+        minGeomX = minGeomY = minGeomXDist = minGeomYDist = Single.MaxValue;
+        maxGeomX = maxGeomY = Single.MinValue;
         for (int y = 0; y < m_yDim; y++)
         {
           for (int x = 0; x < m_xDim; x++)
           {
-            m_geometry[y, x] = new Vector2(reader.ReadSingle(), reader.ReadSingle());
+            Vector2 p = new Vector2(reader.ReadSingle(), reader.ReadSingle());
             reader.ReadSingle();
-          }
-        }
-      }
-
-      minGeomX = minGeomY = minGeomXDist = minGeomYDist = Single.MaxValue;
-      maxGeomX = maxGeomY = Single.MinValue;
-      for (int y = 0; y < m_yDim; y++)
-      {
-        for (int x = 0; x < m_xDim; x++)
-        {
-          Vector2 p = m_geometry[y, x];
-          minGeomX = Math.Min(minGeomX, p.x);
-          maxGeomX = Math.Max(maxGeomX, p.x);
-          minGeomY = Math.Min(minGeomY, p.y);
-          maxGeomY = Math.Max(maxGeomY, p.y);
-          //distances to the preceding neighbours along both indices
-          if (x > 0)
-          {
-            updateMinGeomDist(p, m_geometry[y, x - 1]);
-          }
-          if (y > 0)
-          {
-            updateMinGeomDist(p, m_geometry[y - 1, x]);
+            m_geometry[y, x] = p;
+            minGeomX = Math.Min(minGeomX, p.x);
+            maxGeomX = Math.Max(maxGeomX, p.x);
+            minGeomY = Math.Min(minGeomY, p.y);
+            maxGeomY = Math.Max(maxGeomY, p.y);
+            //distances to the preceding neighbours along both indices
+            if (x > 0)
+            {
+              updateMinGeomDist(p, m_geometry[y, x - 1]);
+            }
+            if (y > 0)
+            {
+              updateMinGeomDist(p, m_geometry[y - 1, x]);
+            }
           }
         }
       }
