@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -445,7 +446,7 @@ namespace Flow_Visualization
       m_zDim = int.Parse(commandsMatched[2].Value);
       m_nF = int.Parse(commandsMatched[3].Value);
       m_nT = int.Parse(commandsMatched[4].Value);
-      m_dt = float.Parse(commandsMatched[5].Value);
+      m_dt = float.Parse(commandsMatched[5].Value, CultureInfo.InvariantCulture);
 
       return true;
     }

@@ -1200,9 +1200,9 @@ namespace Flow_Visualization
 				try
 				{
 					float stepSize = Math.Min( float.Parse(textBoxStepSize.Text),1.0f );
+					vScrollBarStepSize.Value = (int)Math.Round(100.0f - 100.0f*stepSize);
 					eulerIntegration.stepSize = stepSize;
 					rkIntegration.stepSize = stepSize;
-					vScrollBarStepSize.Value = (int)Math.Round(100.0f - 100.0f*stepSize);
 					textBoxStepSize.SelectAll();
 				}
 				catch(Exception)
@@ -1222,9 +1222,9 @@ namespace Flow_Visualization
 			try
 			{
 				float stepSize = Math.Min( float.Parse(textBoxStepSize.Text),1.0f );
+				vScrollBarStepSize.Value = (int)Math.Round(100.0f - 100.0f*stepSize);
 				eulerIntegration.stepSize = stepSize;
 				rkIntegration.stepSize = stepSize;
-				vScrollBarStepSize.Value = (int)Math.Round(100.0f - 100.0f*stepSize);
 			}
 			catch(Exception)
 			{

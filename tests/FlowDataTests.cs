@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using OpenGL;
 using Xunit;
 
@@ -45,6 +46,21 @@ namespace Flow_Visualization.Tests
         }
       }
       Assert.Equal(-4, flow.minAddData[1]);
+    }
+
+    [Fact]
+    public void SampleIsReadWhereTheDecimalSeparatorIsAComma()
+    {
+      CultureInfo culture = CultureInfo.CurrentCulture;
+      try
+      {
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        Assert.Equal(135, Flows.read(new[] { Gui.Grid, Gui.Data }).xDim);
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = culture;
+      }
     }
 
     [Fact]

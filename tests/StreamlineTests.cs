@@ -112,6 +112,15 @@ namespace Flow_Visualization.Tests
         Gui.raise(box, "Leave", EventArgs.Empty);
         Assert.Equal((0.25).ToString("0.00"), box.Text);
         Assert.InRange(maxStep(gui.paintFeedback()), 0.2f, 0.2501f);
+        //a step of zero or below is refused, and the box shows the step still used
+        box.Text = "0";
+        Gui.raise(box, "KeyDown", new KeyEventArgs(Keys.Enter));
+        Assert.Equal((0.25).ToString("0.00"), box.Text);
+        Assert.InRange(maxStep(gui.paintFeedback()), 0.2f, 0.2501f);
+        box.Text = (-0.5).ToString();
+        Gui.raise(box, "Leave", EventArgs.Empty);
+        Assert.Equal((0.25).ToString("0.00"), box.Text);
+        Assert.InRange(maxStep(gui.paintFeedback()), 0.2f, 0.2501f);
 
         gui.find<VScrollBar>("vScrollBarStepSize").Value = 10;
         Gui.raise(gui.find<VScrollBar>("vScrollBarStepSize"), "Scroll", new ScrollEventArgs(ScrollEventType.EndScroll, 10));
