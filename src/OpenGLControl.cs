@@ -261,18 +261,18 @@ namespace Flow_Visualization
               Math.Min(flow.xDim, Math.Max(mouseStart.x, mouseEnd.x)),
               Math.Min(flow.yDim, Math.Max(mouseStart.y, mouseEnd.y)));
           }
-          m_evenlyStreamlines.dSep = ((float)dSep.Value) * 0.001f;
-          m_evenlyStreamlines.dTest = ((float)dTest.Value) * 0.01f;
-          regularStreamlines.dSep = ((float)dSepRegular.Value) * 0.01f;
+          m_evenlyStreamlines.dSep = dSep.Value * 0.001f;
+          m_evenlyStreamlines.dTest = dTest.Value * 0.01f;
+          regularStreamlines.dSep = dSepRegular.Value * 0.01f;
           mouseMove = false;
         }
       }
       else//any other button for reset
       {
         viewRect.setCoords(0, 0, flow.xDim, flow.yDim);
-        m_evenlyStreamlines.dSep = ((float)dSep.Value) * 0.001f;
-        m_evenlyStreamlines.dTest = ((float)dTest.Value) * 0.01f;
-        regularStreamlines.dSep = ((float)dSepRegular.Value) * 0.01f;
+        m_evenlyStreamlines.dSep = dSep.Value * 0.001f;
+        m_evenlyStreamlines.dTest = dTest.Value * 0.01f;
+        regularStreamlines.dSep = dSepRegular.Value * 0.01f;
       }
 
       mouseDrag = false;
