@@ -628,7 +628,7 @@ namespace Flow_Visualization
 			this.checkBoxStreamlines.Size = new System.Drawing.Size(176, 24);
 			this.checkBoxStreamlines.TabIndex = 0;
 			this.checkBoxStreamlines.Text = "show streamlines";
-			this.checkBoxStreamlines.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+			this.checkBoxStreamlines.CheckedChanged += new System.EventHandler(this.checkBoxStreamlines_CheckedChanged);
 			// 
 			// tabPage2
 			// 
@@ -1050,7 +1050,7 @@ namespace Flow_Visualization
 			glControl.Invalidate();
 		}
 
-		private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+		private void checkBoxStreamlines_CheckedChanged(object sender, System.EventArgs e)
 		{
 			glControl.showStreamlines = checkBoxStreamlines.Checked;
 			groupBox1.Enabled = checkBoxStreamlines.Checked;
